@@ -2,7 +2,7 @@ using UnityEngine;
 
 public abstract class BasePopupUI:BaseUI 
 {
-	private static GameObject _back;
+	private GameObject _back;
 	public bool enabledBackground = true;
 	public override void Show(){
 		parentEnabled = true;
