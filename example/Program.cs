@@ -83,17 +83,13 @@ static class Program
 		Console.WriteLine($"option shown {s.gameOption.gameObject.active}, over shown {s.over.isShow()}");
 
 		Say("rate dialog over the main menu, then cancel");
-		s.rate.Show(s.mainUI);
-		Host.Run(0.4f);
+		Open(s.rate, s.mainUI);
 		PrintColliders(s);
-		Scene.Click(s.rate, "cancelBtn", "OnBtnClick");
-		Host.Run(0.3f);
+		Answer(s.rate, "cancelBtn");
 		PrintColliders(s);
 		Say("reinforce dialog, confirmed");
-		s.reinforced.Show(s.gameDlg);
-		Host.Run(0.4f);
-		Scene.Click(s.reinforced, "confirmBtn", "OnBtnClick");
-		Host.Run(0.3f);
+		Open(s.reinforced, s.gameDlg);
+		Answer(s.reinforced, "confirmBtn");
 		Console.WriteLine($"reinforce shown {s.reinforced.gameObject.active}");
 
 		Say("sight on the car 100 ahead");
@@ -126,14 +122,24 @@ static class Program
 		}
 
 		Say("quit dialog: no, then yes");
-		s.quit.Show(s.mainUI);
-		Host.Run(0.4f);
-		Scene.Click(s.quit, "noBtn", "OnBtnClick");
-		Host.Run(0.3f);
+		Open(s.quit, s.mainUI);
+		Answer(s.quit, "noBtn");
 		Console.WriteLine($"quit shown {s.quit.gameObject.active}");
-		s.quit.Show(s.mainUI);
+		Open(s.quit, s.mainUI);
+		Answer(s.quit, "yesBtn");
+	}
+
+	// A confirm dialog slides in over parent, or is answered and slides out.
+	static void Open(ConfirmDlg dlg, GameObject parent)
+	{
+		dlg.Show(parent);
 		Host.Run(0.4f);
-		Scene.Click(s.quit, "yesBtn", "OnBtnClick");
+	}
+
+	static void Answer(ConfirmDlg dlg, string button)
+	{
+		Scene.Click(dlg, button, "OnBtnClick");
+		Host.Run(0.3f);
 	}
 
 	static void Say(string text) { Console.WriteLine("== " + text); }

@@ -86,14 +86,15 @@ public class MainMenuTests : SceneTest
 	[Fact]
 	public void ConfirmLocksTheParentButtonsUntilClosed()
 	{
-		s.rate.Show(s.mainUI);
+		s.reinforced.Show(s.gameDlg);
 		Host.Run(0.4f);
-		Assert.Equal(new Vector3(0, 0, -1), s.rate.transform.localPosition);
-		Assert.All(s.mainUI.GetComponentsInChildren<Collider>(), c => Assert.False(c.enabled));
-		Scene.Click(s.rate, "confirmBtn", "OnBtnClick");
+		Assert.Equal(new Vector3(0, 0, -1), s.reinforced.transform.localPosition);
+		Assert.All(s.gameDlg.GetComponentsInChildren<Collider>(), c => Assert.False(c.enabled));
+		var output = Output(() => Scene.Click(s.reinforced, "confirmBtn", "OnBtnClick"));
+		Assert.Contains("notification reinforcedCar ReinforcedConfirmedDlg", output);
 		Host.Run(0.3f);
-		Assert.False(s.rate.gameObject.active);
-		Assert.All(s.mainUI.GetComponentsInChildren<Collider>(), c => Assert.True(c.enabled));
+		Assert.False(s.reinforced.gameObject.active);
+		Assert.All(s.gameDlg.GetComponentsInChildren<Collider>(), c => Assert.True(c.enabled));
 	}
 
 	[Fact]
