@@ -6,6 +6,7 @@ using System.Linq;
 using IceEngine.Patterns;
 using IceEngine.Utils;
 using UnityEngine;
+using static Scene;
 
 static class Program
 {
@@ -44,7 +45,7 @@ static class Program
 			+ $"sound {LocalDB.soundVolume}; channels: Music {s.sound.GetChannelVolume("Music")}, Sound {s.sound.GetChannelVolume("Sound")}");
 
 		Say("a round with score 1200, gold 30, 83456 ms: pause, resume, pause, restart");
-		Round(s, 1200, 30, 83456);
+		s.Round(1200, 30, 83456);
 		facade.SendNotification("pauseGame");
 		PrintButtons(s.pause);
 		Host.Run(0.7f);
@@ -60,11 +61,11 @@ static class Program
 			+ $"gold {s.game.goldThisTime}, paused {Global.m_gamePause}");
 
 		Say("a round that beats the best: game over, Ann submits");
-		Round(s, s.gameUI.highScore + 300, 45, 95120);
+		s.Round(s.gameUI.highScore + 300, 45, 95120);
 		GameOver(s, "Ann");
 		Scene.Click(s.over, "Restart");
 		Say("a lower round: game over, an empty name is submitted");
-		Round(s, 100, 5, 20000);
+		s.Round(100, 5, 20000);
 		GameOver(s, "");
 
 		Say("rank dialog, then a new score");
@@ -144,8 +145,6 @@ static class Program
 
 	static void Say(string text) { Console.WriteLine("== " + text); }
 
-	static string Label(Transform root, string path) { return root.Find(path).GetComponent<UILabel>().text; }
-
 	static void PrintAchievements(Scene s)
 	{
 		var t = s.achievement.transform;
@@ -159,22 +158,9 @@ static class Program
 		}
 	}
 
-	static void Move(OptionDlg option, string slider, float value, string message)
-	{
-		option.transform.Find("DragPanel/ItemLayer/" + slider).GetComponent<UISlider>().sliderValue = value;
-		option.gameObject.SendMessage(message);
-	}
-
 	static void PrintButtons(PauseDlg dlg)
 	{
 		Console.WriteLine(string.Join(", ", dlg.btns.Select(b => b.name + " " + b.position)) + $"; paused {Global.m_gamePause}");
-	}
-
-	static void Round(Scene s, int score, int gold, long time)
-	{
-		s.gameUI.score = score;
-		s.game.goldThisTime = gold;
-		s.gameUI.time = time;
 	}
 
 	static void GameOver(Scene s, string name)

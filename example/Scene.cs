@@ -115,6 +115,23 @@ public class Scene
 		UICamera.Click(dlg.transform.Find(path).gameObject, dlg.gameObject, functionName);
 	}
 
+	public static string Label(Component root, string path) { return root.transform.Find(path).GetComponent<UILabel>().text; }
+
+	// A slider of the option dialog moved to value, reported to the dialog as NGUI's slider would.
+	public static void Move(OptionDlg option, string slider, float value, string message)
+	{
+		option.transform.Find("DragPanel/ItemLayer/" + slider).GetComponent<UISlider>().sliderValue = value;
+		option.gameObject.SendMessage(message);
+	}
+
+	// The results of a round, as the rest of the game leaves them.
+	public void Round(int score, int gold, long time)
+	{
+		gameUI.score = score;
+		game.goldThisTime = gold;
+		gameUI.time = time;
+	}
+
 	// Finds path under root, making each object on it that is missing.
 	public static GameObject Node(Transform root, string path)
 	{

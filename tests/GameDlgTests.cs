@@ -1,6 +1,7 @@
 using System.Linq;
 using IceEngine.Patterns;
 using UnityEngine;
+using static Scene;
 using Xunit;
 
 public class GameDlgTests : SceneTest
@@ -30,7 +31,7 @@ public class GameDlgTests : SceneTest
 	public void PauseRestartStartsANewRoundAndOptionAndMenuLeave()
 	{
 		Facade.Instance.SendNotification("pauseGame");
-		Round(1200, 30, 83456);
+		s.Round(1200, 30, 83456);
 		s.game.state = 1;
 		Scene.Click(s.pause, "Restart");
 		Assert.Equal(new long[] { 0, 0, 0, 0 }, new long[] { s.game.state, s.gameUI.score, s.gameUI.time, s.game.goldThisTime });
@@ -49,7 +50,7 @@ public class GameDlgTests : SceneTest
 	public void GameOverShowsTheRoundAndSubmitSavesIt()
 	{
 		LocalDB.addScore("Bob", 500, "00:10.00");
-		Round(1200, 30, 83456);
+		s.Round(1200, 30, 83456);
 		Assert.Contains("MixFacade.showInterstitial()", Output(() => Facade.Instance.SendNotification("gameOver")));
 		Assert.Equal(2, s.game.state);
 		Assert.Equal(1400, s.over.transform.Find("Panel").position.y);
@@ -69,11 +70,11 @@ public class GameDlgTests : SceneTest
 	public void AScoreEqualToTheBestIsNoRecordAndAnEmptyNameIsSavedAsPlayer1()
 	{
 		LocalDB.addScore("Bob", 1200, "00:10.00");
-		Round(1500, 0, 1000);
+		s.Round(1500, 0, 1000);
 		Facade.Instance.SendNotification("gameOver");
 		Host.Run(0.6f);
 		Assert.True(Shown(s.over, "Panel/HighScore/Record"));
-		Round(1200, 0, 1000);
+		s.Round(1200, 0, 1000);
 		Facade.Instance.SendNotification("gameOver");
 		Host.Run(0.6f);
 		Assert.False(Shown(s.over, "Panel/HighScore/Record"));
@@ -111,13 +112,6 @@ public class GameDlgTests : SceneTest
 		Scene.Click(other.gameOption, "backBtn");
 		Assert.True(other.pause.gameObject.active);
 		Assert.False(other.over.gameObject.active);
-	}
-
-	void Round(int score, int gold, long time)
-	{
-		s.gameUI.score = score;
-		s.game.goldThisTime = gold;
-		s.gameUI.time = time;
 	}
 
 	static string Best()

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using static Scene;
 using Xunit;
 
 public class MainMenuTests : SceneTest
@@ -111,12 +112,6 @@ public class MainMenuTests : SceneTest
 	}
 
 	static UICheckbox Box(Component dlg, string path) { return dlg.transform.Find(path).GetComponent<UICheckbox>(); }
-
-	static void Move(OptionDlg option, string slider, float value, string message)
-	{
-		option.transform.Find("DragPanel/ItemLayer/" + slider).GetComponent<UISlider>().sliderValue = value;
-		option.gameObject.SendMessage(message);
-	}
 
 	string[] Rows(int count)
 	{

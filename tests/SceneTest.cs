@@ -17,8 +17,6 @@ public abstract class SceneTest
 		s = Scene.Build();
 	}
 
-	protected static string Label(Component root, string path) { return root.transform.Find(path).GetComponent<UILabel>().text; }
-
 	protected static bool Shown(Component root, string path) { return root.transform.Find(path).gameObject.active; }
 
 	protected static string Output(Action act)

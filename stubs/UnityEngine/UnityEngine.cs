@@ -283,7 +283,7 @@ namespace UnityEngine
 		public static void Frame(float deltaTime)
 		{
 			Time.deltaTime = deltaTime;
-			foreach (var b in Object.all.ToArray().SelectMany(go => go.components.OfType<Behaviour>()).ToArray())
+			foreach (var b in Object.all.SelectMany(go => go.components.OfType<Behaviour>()).ToArray())
 				if (b.enabled && b.gameObject.active) GameObject.Call(b, "Update", null);
 			foreach (var r in routines.ToArray())
 				if ((r.wait -= deltaTime) <= 0) Step(r);
