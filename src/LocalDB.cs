@@ -79,7 +79,8 @@ public class LocalDB {
 	public static List<Rank> rankList {
 		get {
 			List<Rank> list = new List<Rank>();
-			for(int i = 0; i < PlayerPrefs.GetInt("rank.count"); i++) {
+			int count = PlayerPrefs.GetInt("rank.count");
+			for(int i = 0; i < count; i++) {
 				list.Add(new Rank { name = PlayerPrefs.GetString("rank.name" + i), score = PlayerPrefs.GetInt("rank.score" + i),
 					time = PlayerPrefs.GetString("rank.time" + i) });
 			}

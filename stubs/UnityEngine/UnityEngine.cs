@@ -223,14 +223,15 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	// Kept in a plain file of key=value lines in the working folder, read and written on each call.
+	// Kept in a plain file of key=value lines in the working folder: read once, written on each change.
 	public static class PlayerPrefs
 	{
 		private const string FILE = "PlayerPrefs.txt";
+		private static Dictionary<string, string> prefs;
 
 		private static Dictionary<string, string> Load()
 		{
-			return File.Exists(FILE)
+			return prefs ??= File.Exists(FILE)
 				? File.ReadAllLines(FILE).Select(l => l.Split('=', 2)).ToDictionary(p => p[0], p => p[1])
 				: new Dictionary<string, string>();
 		}
@@ -239,8 +240,7 @@ namespace UnityEngine
 
 		private static void Set(string key, object value)
 		{
-			var prefs = Load();
-			prefs[key] = Convert.ToString(value, CultureInfo.InvariantCulture);
+			Load()[key] = Convert.ToString(value, CultureInfo.InvariantCulture);
 			File.WriteAllLines(FILE, prefs.Select(p => p.Key + "=" + p.Value));
 		}
 
@@ -260,7 +260,11 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
-		public static void DeleteAll() { File.Delete(FILE); }
+		public static void DeleteAll()
+		{
+			prefs = null;
+			File.Delete(FILE);
+		}
 	}
 
 	// The part Unity itself plays for this example and its tests.
