@@ -14,10 +14,10 @@ public abstract class BasePopupUI:BaseUI
 	}
 	protected bool parentEnabled {
 		get{
-			return (transform.parent.gameObject).active;
+			return transform.parent.gameObject.active;
 		}
 		set{
-			GameObject go = (transform.parent as Transform).gameObject;
+			GameObject go = transform.parent.gameObject;
 			go.active = value;
 			background.active = value && enabledBackground;
 		}
@@ -25,7 +25,7 @@ public abstract class BasePopupUI:BaseUI
 	protected GameObject background {
 		get{
 			if(_back == null){
-				_back = (transform.parent.Find("Background") as Transform).gameObject;
+				_back = transform.parent.Find("Background").gameObject;
 			}
 			return _back;
 		}

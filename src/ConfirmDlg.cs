@@ -48,7 +48,7 @@ public class ConfirmDlg:BasePopupUI
 		}
 		BoxCollider[] allBoxCollider = parent.GetComponentsInChildren<BoxCollider>();
 		foreach(BoxCollider bc in allBoxCollider){
-			(bc as Collider).enabled = value;
+			bc.enabled = value;
 		}
 	}
 	//关闭时恢复父界面按钮
