@@ -49,7 +49,7 @@ public class OverDlg : PauseDlg {
 		
 		panel.position = new Vector3(0, 1400, 0);
 		
-		GoTween tween = Go.to (panel, 0.3f, new GoTweenConfig().position (panelInitialPos).setEaseType (GoEaseType.BackOut).onComplete (c => {
+		Go.to (panel, 0.3f, new GoTweenConfig().position (panelInitialPos).setEaseType (GoEaseType.BackOut).onComplete (c => {
 			base.Show();
 			high.active = true;
 		}));

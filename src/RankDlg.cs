@@ -12,11 +12,9 @@ public class RankDlg : BaseUI
 	
 	public override void Show()
 	{
-		var trans =  transform;
-		
 		if (items.Count <= 0)
 		{
-			IceItemContainer g = trans.Find("DragPanel/ItemLayer").GetComponent<IceItemContainer>();
+			IceItemContainer g = transform.Find("DragPanel/ItemLayer").GetComponent<IceItemContainer>();
 			
 			g.Reposition();
 			
