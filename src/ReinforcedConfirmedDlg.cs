@@ -20,7 +20,7 @@ public class ReinforcedConfirmedDlg : ConfirmDlg
 	/**
 	 * Callback when user press cancel buttton.
 	 */
-	virtual protected void OnCancel()
+	protected override void OnCancel()
 	{
 		Hide();
 	}
